@@ -126,7 +126,7 @@ namespace PlatConverter
             }
 
             string? licenseType = root.GetProperty("LicenseType").GetString();
-            if(string.IsNullOrEmpty(signatureBase64))
+            if(string.IsNullOrEmpty(licenseType))
             {
                 throw new InvalidDataException("ライセンスタイプがが空または無効です。");
             }
@@ -261,6 +261,21 @@ namespace PlatConverter
             }
 
             return false; // Intuneの証明書が見つからなかった
+        }
+
+        /// <summary>
+        /// ドメインに参加しているPCか（WMI の Win32_ComputerSystem.PartOfDomain）
+        /// </summary>
+        private static bool IsDomainJoined()
+        {
+            using (var searcher = new ManagementObjectSearcher("SELECT PartOfDomain FROM Win32_ComputerSystem"))
+            {
+                foreach (ManagementBaseObject computer in searcher.Get())
+                {
+                    return (bool)computer["PartOfDomain"];
+                }
+            }
+            return false;
         }
 
         /// <summary>
