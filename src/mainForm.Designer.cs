@@ -136,7 +136,6 @@ public partial class mainForm : Form
     this.menuStrip.Size = new Size(724, 24);
     this.menuStrip.TabIndex = 12;
     this.menuStrip.Text = "menuStrip";
-    this.menuStrip.MouseDown += new MouseEventHandler(this.menuStrip1_MouseDown);
     this.ToolStripMenuItem.BackColor = SystemColors.Control;
     this.ToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[]
     {
