@@ -267,8 +267,7 @@ namespace PlatConverter
                 {
                     string outputHTMLFilePath = Path.Combine(outputSubFolder, "明細書_" + folderName + ".html");
                     // 明細書の作成には請求項の参照が必要なので、書誌情報ファイルのパスも渡す
-                    TransformXmlToHtml(pathAppb, xslFilePathAppb, outputHTMLFilePath, pathJpbibl, pathPkda);
-                    blnTransform = true;
+                    blnTransform |= TransformXmlToHtml(pathAppb, xslFilePathAppb, outputHTMLFilePath, pathJpbibl, pathPkda);
                 }
 
                 //jpbiblファイルがあれば出願書類を出力する。ただし書類種別によって応答書類または補正書に出力ファイル名とビューを変更する。
@@ -297,8 +296,7 @@ namespace PlatConverter
                         xslFilePath = xslFilePathAmnd;
                     }
                     // wishand書式の参照先情報のチェックに書誌情報ファイルのパスも渡す
-                    TransformXmlToHtml(pathJpbibl, xslFilePath, outputShogenFilePath, pathJpbibl, pathPkda);
-                    blnTransform = true;
+                    blnTransform |= TransformXmlToHtml(pathJpbibl, xslFilePath, outputShogenFilePath, pathJpbibl, pathPkda);
                 }
 
                 // 起動実行後の場合はサブフォルダー下のすべてのファイル（XML以外）のコピー
@@ -366,8 +364,7 @@ namespace PlatConverter
                 {
                     string outputHTMLFilePath = Path.Combine(outputFolderPath, "明細書_" + folderName + ".html");
                     // 明細書の作成には請求項の参照が必要なので、書誌情報ファイルのパスも渡す
-                    TransformXmlToHtml(pathAppb, xslFilePathAppb, outputHTMLFilePath, pathJpbibl, pathPkda);
-                    blnTransform = true;
+                    blnTransform |= TransformXmlToHtml(pathAppb, xslFilePathAppb, outputHTMLFilePath, pathJpbibl, pathPkda);
                 }
 
                 //出願書類等  ファイルが出願時のJPOXMLDOC01-jpbibl.xmlの場合と補正書XMLの場合がある
@@ -393,8 +390,7 @@ namespace PlatConverter
                         xslFilePath = xslFilePathAmnd;
                     }
                     // wishand書式の参照先情報のチェックに書誌情報ファイルのパスも渡す
-                    TransformXmlToHtml(pathJpbibl, xslFilePath, outputShogenFilePath, pathJpbibl, pathPkda);
-                    blnTransform = true;
+                    blnTransform |= TransformXmlToHtml(pathJpbibl, xslFilePath, outputShogenFilePath, pathJpbibl, pathPkda);
                 }
 
                 //実行後の場合はサブフォルダー下のすべてのファイル（XML以外）のコピー
@@ -438,7 +434,7 @@ namespace PlatConverter
         }
 
         // 変換処理SJIS
-        private void TransformXmlToHtml(string xmlFilePath, string xslFilePath, string outputFilePath, string jpbiblFilePath, string pkdaFilePath)
+        private bool TransformXmlToHtml(string xmlFilePath, string xslFilePath, string outputFilePath, string jpbiblFilePath, string pkdaFilePath)
         {
             try
             {
@@ -505,12 +501,14 @@ namespace PlatConverter
                 {
                     xslTransform.Transform(xmlDoc, argsList, writer);
                 }
+                return true;
             }
             catch (Exception ex)
             {
-                // A failure is reported for this file only; the caller still counts the file as
+                // A failure is reported for this file only; the caller does not count the file as
                 // converted and goes on.
                 MessageBox.Show("変換エラー: " + ex.Message);
+                return false;
             }
         }
 
@@ -755,8 +753,10 @@ namespace PlatConverter
         // ヘルプメニュー
         private void HelpMenuItem_Click(object sender, EventArgs e)
         {
-            var help = new HelpForm();
-            help.ShowDialog();
+            using (var help = new HelpForm())
+            {
+                help.ShowDialog();
+            }
         }
 
 
